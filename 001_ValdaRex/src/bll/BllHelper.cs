@@ -40,7 +40,7 @@ namespace ValdaRex.bll
                 // Block definitions are copied into the active drawing. A failed copy is recorded
                 // as false, so the next placement tries again.
                 MyBlockOperater myFun = new MyBlockOperater(PublicData.Pub_AllLayerNameLst);
-                bool sucOutTmp = GarviRo.CloneDatabase(PublicData.tmpBlkDatabase, GarviRo.GetMdiActiveDocumentDatabase(), myFun);
+                bool sucOutTmp = SkCadUtil.CloneDatabase(PublicData.tmpBlkDatabase, SkCadUtil.GetMdiActiveDocumentDatabase(), myFun);
                 provider.SetBlkImportState(sucOutTmp); 
             }
             //------import quanora blk end
@@ -55,10 +55,10 @@ namespace ValdaRex.bll
             else
             {
                 PublicData.LastPlacedBlkName = blockName;
-                GarviRo.GetEditor().UpdateScreen();
+                SkCadUtil.GetEditor().UpdateScreen();
             }
             //为解决Quickly insert 烦恼 点击取消对话框仍然弹出
-            GarviRo.SendCmd("", true);
+            SkCadUtil.SendCmd("", true);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace ValdaRex.bll
         public static List<MeasurePoint> GetMeasurePointsByLayerName(String layerName, bool sort = false)
         {
             // Reads the working database, which need not be the active document's.
-            Database m_Database = GarviRo.GetWorkingDatabase();
+            Database m_Database = SkCadUtil.GetWorkingDatabase();
             List<MeasurePoint> pList = new List<MeasurePoint>();
             List<Entity> eList = DalraLia.GetAllEntitiesByLayerName(m_Database, layerName, true);
             foreach (Entity entity in eList)

@@ -531,7 +531,7 @@ namespace ValdaRex.dlg
                 {
                     // Scales from the previous scale to the entered one.
                     bool r = ElbeRex.ScaleAllBlockRefrence(
-                        PublicData.Pub_Bili_Scale_Pre, dlg.ScaleValue, new JcpScaleProvider());
+                        PublicData.Pub_BiLi_Scale, dlg.ScaleValue, new JcpScaleProvider());
                     // The in-memory scale changes only when block scaling reports success. The
                     // drawing data below always receives the entered value.
                     if (r)

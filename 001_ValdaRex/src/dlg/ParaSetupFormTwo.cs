@@ -60,13 +60,13 @@ namespace ValdaRex.dlg
                 bool bFlag = int.TryParse(this.edtValue.Text.Trim(), out nval);
                 if (!bFlag)
                 {
-                    GenLibEx.MsgBox.MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的整数值!");
+                    ValdaRex.util.MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的整数值!");
                     return;
                 }
                 // Zero is allowed; only negative values are rejected.
                 if (nval < 0)
                 {
-                    GenLibEx.MsgBox.MsgBox.Error("测点序号不能为负数值!");
+                    ValdaRex.util.MsgBox.Error("测点序号不能为负数值!");
                     return;
                 }
             }
@@ -76,13 +76,13 @@ namespace ValdaRex.dlg
                 bool bFlag = double.TryParse(this.edtValue.Text.Trim(), out nval);
                 if (!bFlag)
                 {
-                    GenLibEx.MsgBox.MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的浮点数!");
+                    ValdaRex.util.MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的浮点数!");
                     return;
                 }
                 // Exactly 2.0 is accepted.
                 if (nval < 2.0)
                 {
-                    GenLibEx.MsgBox.MsgBox.Error("辅助圆直径不能小于2.0m!");
+                    ValdaRex.util.MsgBox.Error("辅助圆直径不能小于2.0m!");
                     return;
                 }
             }

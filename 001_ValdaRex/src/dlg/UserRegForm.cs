@@ -109,7 +109,7 @@ namespace ValdaRex.dlg
                     edtUserName.ReadOnly = true;
                     edtCompanyName.ReadOnly = true;
                     edtPhoneNum.ReadOnly = true;
-                    GarviRo.WriteMessageForSafe("注册返回信息:" + resultInfo.ResultMsg+"\n");
+                    SkCadUtil.WriteMessageForSafe("注册返回信息:" + resultInfo.ResultMsg+"\n");
                 }
                 else
                 {
@@ -168,7 +168,7 @@ namespace ValdaRex.dlg
             MachineInfo queryMachineInfo = new MachineInfo()
             {
                 machine_code = GetMachineCode(),
-                cad_name = GarviRo.GetCadInfo(),
+                cad_name = SkCadUtil.GetCadInfo(),
                 plug_ver = PublicData.PLUG_VER,
             };
             PublicData.machine_code = queryMachineInfo.machine_code;

@@ -4,7 +4,7 @@ namespace ValdaRex.util
     public interface ImpointWriter
     {
         void WriteCaption();
-        void WriteConetent(ZenroVia sp);
+        void WriteConetent(SkLayerProperty sp);
         /// <summary>
         /// Only the tail step receives the target file path.
         /// </summary>
