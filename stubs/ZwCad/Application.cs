@@ -72,6 +72,7 @@ namespace ZwSoft.ZwCAD.ApplicationServices
         private static readonly Dictionary<string, Action> commands = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
         private static readonly List<IExtensionApplication> apps = new List<IExtensionApplication>();
         private static string lastCommand;
+        private static readonly Dictionary<Tuple<Document, Type>, object> commandObjects = new Dictionary<Tuple<Document, Type>, object>();
 
         public static TextWriter Output { get; set; } = Console.Out;
 
@@ -108,6 +109,11 @@ namespace ZwSoft.ZwCAD.ApplicationServices
                 System.Windows.Forms.Application.DoEvents();
             }
         }
+
+        /// <summary>Text queued by SendStringToExecute and not yet run.</summary>
+        public static IReadOnlyList<string> Pending { get { return pending.ToList(); } }
+
+        public static void ClearPending() { pending.Clear(); partial = ""; }
 
         internal static void Queue(string text)
         {
@@ -150,24 +156,21 @@ namespace ZwSoft.ZwCAD.ApplicationServices
 
         public static IExtensionApplication Load(Assembly asm)
         {
-            var instances = new Dictionary<Type, object>();
             foreach (Type t in asm.GetTypes().Where(t => typeof(IExtensionApplication).IsAssignableFrom(t) && !t.IsAbstract))
-            {
-                var app = (IExtensionApplication)Activator.CreateInstance(t);
-                instances[t] = app;
-                apps.Add(app);
-            }
+                apps.Add((IExtensionApplication)Activator.CreateInstance(t));
             foreach (Type t in asm.GetTypes())
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
                     foreach (CommandMethodAttribute a in m.GetCustomAttributes(typeof(CommandMethodAttribute), false))
                     {
                         MethodInfo method = m;
                         Type type = t;
+                        // As in the CAD, an instance command runs on one object of its class per document.
                         commands[a.GlobalName] = () =>
                         {
                             object target = null;
-                            if (!method.IsStatic && !instances.TryGetValue(type, out target))
-                                instances[type] = target = Activator.CreateInstance(type);
+                            var key = Tuple.Create(Application.DocumentManager.MdiActiveDocument, type);
+                            if (!method.IsStatic && !commandObjects.TryGetValue(key, out target))
+                                commandObjects[key] = target = Activator.CreateInstance(type);
                             method.Invoke(target, null);
                         };
                     }

@@ -847,9 +847,10 @@ namespace ValdaRex.dlg
         public void SetNextPointNum(string blkName)
         {
             var layer = SkLayerHelper.GetLayerProperty(PublicData.Pub_AllLayerNameLst, "$" + blkName);
-            if (layer != null && ckAutoNamed.Checked)
+            // The north arrow has no Cmd1 number and no counter, so it advances nothing.
+            int index;
+            if (layer != null && ckAutoNamed.Checked && int.TryParse(layer.Cmd1, out index))
             {
-                int index = Convert.ToInt32(layer.Cmd1);
                 curPointNumDic[index] += 1;
                 // The row is index - 1 because the dictionary is 1-based.
                 dataGridView1.Rows[index - 1].Cells[COL_CUR_NUM].Value = curPointNumDic[index];
