@@ -60,6 +60,22 @@ namespace ValdaRex.Tests
             return File.ReadAllText(log);
         }
 
+        /// <summary>A main dialog for the current drawing with its grid filled, as ff shows it.</summary>
+        public static ValdaRex.dlg.LayerPropertyForm NewForm()
+        {
+            var form = new ValdaRex.dlg.LayerPropertyForm();
+            Call(form, "LayerPropertyForm_Load", form, EventArgs.Empty);
+            return form;
+        }
+
+        /// <summary>Places count points of the block's type through the plug-in, at x = 10, 20, ...</summary>
+        public static void Place(ValdaRex.dlg.LayerPropertyForm form, string block, int count)
+        {
+            Input(string.Concat(Enumerable.Range(1, count).Select(i => (i * 10) + "," + (i * 10) + "\n")));
+            for (int i = 0; i < count; i++) ValdaRex.bll.BllHelper.PlaceBlock(block, form);
+            Host.ClearPending();
+        }
+
         public static void Input(string input) { Host.SetInput(new StringReader(input)); }
 
         /// <summary>Answers the next modal dialogs in order; any other dialog is closed and recorded.</summary>
@@ -80,7 +96,8 @@ namespace ValdaRex.Tests
             return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
         }
 
-        public static void Click(Form form, string button) { Field<Button>(form, button).PerformClick(); }
+        /// <summary>Clicks the button (also on a main dialog that is not shown).</summary>
+        public static void Click(Form form, string button) { Call(Field<Button>(form, button), "OnClick", EventArgs.Empty); }
 
         public static void Keys(Form form, string typed)
         {

@@ -31,7 +31,7 @@ namespace ValdaRex.Tests
         public void FfShowsAllTypesWithNextNumberFromDrawing()
         {
             Cad.Reset("1,1\n2,2\n");
-            var form = new LayerPropertyForm();
+            var form = Cad.NewForm();
             BllHelper.PlaceBlock("围护测斜", form);
             BllHelper.PlaceBlock("围护测斜", form);
             object rows = null, next = null, image = null;
@@ -95,7 +95,7 @@ namespace ValdaRex.Tests
         public void RotaryTypeTakesSecondDragAndCancelPlacesNothing()
         {
             Cad.Reset("5,5\n90\n7,7\n*Cancel*\n");
-            var form = new LayerPropertyForm();
+            var form = Cad.NewForm();
             BllHelper.PlaceBlock("建筑倾斜", form);
             BllHelper.PlaceBlock("建筑倾斜", form);
             var p = Cad.Blocks().Single();
@@ -123,7 +123,7 @@ namespace ValdaRex.Tests
         public void LegendListsTypesInDrawingAndIsReplaced()
         {
             Cad.Reset("1,1\n2,2\n3,3\n100,100\n200,200\n");
-            var form = new LayerPropertyForm();
+            var form = Cad.NewForm();
             BllHelper.PlaceBlock("围护顶部", form);
             BllHelper.PlaceBlock("围护顶部", form);
             BllHelper.PlaceBlock("立柱桩", form);
@@ -144,7 +144,7 @@ namespace ValdaRex.Tests
         public void PlacementStaysBehindRegistrationCheck()
         {
             Cad.Reset("1,1\n");
-            var form = new LayerPropertyForm();
+            var form = Cad.NewForm();
             Cad.Expect(Ok, Ok);
             PublicData.Pub_Reg_State = false;
             BllHelper.PlaceBlock("围护顶部", form);
