@@ -29,6 +29,9 @@ namespace ValdaRex.Tests
         {
             if (driver != null) driver.Stop();
             driver = new Driver();
+            // As on the CAD's UI thread, posted callbacks run on this thread's message loop.
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            PublicData.mainThreadSynContext = System.Threading.SynchronizationContext.Current;
             if (App == null)
             {
                 File.Delete(Path.Combine(Path.GetDirectoryName(typeof(CmdOperator).Assembly.Location), "updater.log"));
@@ -74,6 +77,17 @@ namespace ValdaRex.Tests
             Input(string.Concat(Enumerable.Range(1, count).Select(i => (i * 10) + "," + (i * 10) + "\n")));
             for (int i = 0; i < count; i++) ValdaRex.bll.BllHelper.PlaceBlock(block, form);
             Host.ClearPending();
+        }
+
+        /// <summary>Pumps window messages until the condition holds (at most 15 s).</summary>
+        public static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 750 && !condition(); i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
         }
 
         public static void Input(string input) { Host.SetInput(new StringReader(input)); }
