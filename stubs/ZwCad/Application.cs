@@ -93,13 +93,17 @@ namespace ZwSoft.ZwCAD.ApplicationServices
         }
 
         /// <summary>Reads one line while pumping window messages; null on "*Cancel*" or end of input.</summary>
-        public static string ReadInput(string prompt)
+        public static string ReadInput(string prompt) { return ReadInput(prompt, false); }
+
+        /// <summary>At the command prompt, text queued by SendStringToExecute runs as soon as it comes.</summary>
+        private static string ReadInput(string prompt, bool commandPrompt)
         {
             Write(prompt);
             var q = lines;
             while (true)
             {
                 string s;
+                if (commandPrompt && pending.Count > 0) return pending.Dequeue();
                 if (q.TryTake(out s, 15))
                 {
                     Write(s + "\n");
@@ -260,7 +264,7 @@ namespace ZwSoft.ZwCAD.ApplicationServices
             while (true)
             {
                 RunPending();
-                string line = ReadInput("\n命令: ");
+                string line = ReadInput("\n命令: ", true);
                 if (line == null || !Dispatch(line)) break;
             }
             Close();
