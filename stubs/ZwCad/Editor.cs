@@ -299,13 +299,9 @@ namespace ZwSoft.ZwCAD.EditorInput
         /// <summary>Runs the jig's Sampler on one input, then its Update.</summary>
         public PromptResult Drag(Jig jig)
         {
-            while (true)
-            {
-                SamplerStatus st = jig.Sampler(new JigPrompts());
-                if (st == SamplerStatus.Cancel) return new PromptResult(PromptStatus.Cancel);
-                jig.Update();
-                return new PromptResult(PromptStatus.OK);
-            }
+            if (jig.Sampler(new JigPrompts()) == SamplerStatus.Cancel) return new PromptResult(PromptStatus.Cancel);
+            jig.Update();
+            return new PromptResult(PromptStatus.OK);
         }
 
         internal static bool TryPoint(string s, out Point3d p)
