@@ -2,7 +2,6 @@
 // the CAD program that hosts a plug-in: it loads the plug-in, keeps one document, and runs
 // typed commands read from the console while a Windows Forms message loop keeps going.
 using System;
-using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -36,11 +35,10 @@ namespace ZwSoft.ZwCAD.ApplicationServices
         }
     }
 
-    public class DocumentCollection : IEnumerable<Document>
+    public class DocumentCollection
     {
         internal readonly List<Document> docs = new List<Document>();
         public Document MdiActiveDocument { get; internal set; }
-        public int Count { get { return docs.Count; } }
         public event DocumentCollectionEventHandler DocumentCreated;
         public event DocumentCollectionEventHandler DocumentActivated;
         public event DocumentCollectionEventHandler DocumentToBeDestroyed;
@@ -48,8 +46,6 @@ namespace ZwSoft.ZwCAD.ApplicationServices
         internal void RaiseCreated(Document d) { DocumentCreated?.Invoke(this, new DocumentCollectionEventArgs(d)); }
         internal void RaiseActivated(Document d) { DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(d)); }
         internal void RaiseToBeDestroyed(Document d) { DocumentToBeDestroyed?.Invoke(this, new DocumentCollectionEventArgs(d)); }
-        public IEnumerator<Document> GetEnumerator() { return docs.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
     public static class Application

@@ -28,10 +28,8 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 
         public static readonly ObjectId Null = new ObjectId();
         public bool IsNull { get { return Db == null || H == 0; } }
-        public bool IsValid { get { return !IsNull && Db.Lookup(H) != null; } }
         public bool IsErased { get { var o = IsNull ? null : Db.Lookup(H); return o == null || o.IsErased; } }
         public Handle Handle { get { return new Handle(H); } }
-        public Database Database { get { return Db; } }
 
         public DBObject GetObject(OpenMode mode) { return GetObject(mode, false); }
         public DBObject GetObject(OpenMode mode, bool openErased)
@@ -49,11 +47,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public override string ToString() { return "(" + H + ")"; }
     }
 
-    public class ObjectIdCollection : List<ObjectId>
-    {
-        public ObjectIdCollection() { }
-        public ObjectIdCollection(ObjectId[] ids) : base(ids) { }
-    }
+    public class ObjectIdCollection : List<ObjectId> { }
 
     public class IdMapping
     {
@@ -74,12 +68,9 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public Handle Handle { get { return new Handle(handle); } }
         public ObjectId OwnerId { get { return db == null ? ObjectId.Null : new ObjectId(db, owner); } }
         public bool IsErased { get { return erased; } }
-        public bool IsNewObject { get { return db == null; } }
 
-        public void Erase() { Erase(true); }
-        public void Erase(bool erasing) { Track(); erased = erasing; }
+        public void Erase() { Track(); erased = true; }
         public void UpgradeOpen() { Track(); }
-        public void DowngradeOpen() { }
         public void Dispose() { }
 
         /// <summary>Records the object's state in the top transaction before it changes.</summary>
@@ -132,14 +123,12 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         internal readonly List<Transaction> Stack = new List<Transaction>();
         internal TransactionManager(Database db) { Db = db; }
         public Transaction TopTransaction { get { return Stack.Count == 0 ? null : Stack[Stack.Count - 1]; } }
-        public int NumberOfActiveTransactions { get { return Stack.Count; } }
         public Transaction StartTransaction()
         {
             var tr = new Transaction(this);
             Stack.Add(tr);
             return tr;
         }
-        public DBObject GetObject(ObjectId id, OpenMode mode) { return TopTransaction.GetObject(id, mode); }
     }
 
     /// <summary>Disposing without Commit rolls back every change and addition made in it.</summary>
@@ -231,7 +220,6 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         }
 
         public TransactionManager TransactionManager { get; private set; }
-        public string Filename { get; internal set; } = "";
         public ObjectId BlockTableId { get { return Id(blockTable); } }
         public ObjectId LayerTableId { get { return Id(layerTable); } }
         public ObjectId TextStyleTableId { get { return Id(textStyleTable); } }
@@ -272,13 +260,11 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public void ReadDwgFile(string fileName, FileShare mode, bool allowCPConversion, string password)
         {
             DrawingFile.Read(this, fileName);
-            Filename = fileName;
         }
 
         public void SaveAs(string fileName, DwgVersion version)
         {
             DrawingFile.Write(this, fileName);
-            Filename = fileName;
         }
 
         /// <summary>
@@ -409,7 +395,6 @@ namespace ZwSoft.ZwCAD.DatabaseServices
     public class BlockTableRecord : SymbolTableRecord, IEnumerable<ObjectId>
     {
         public const string ModelSpace = "*Model_Space";
-        public const string PaperSpace = "*Paper_Space";
         internal List<ObjectId> entities = new List<ObjectId>();
         internal ObjectId drawOrder;
 
@@ -506,6 +491,5 @@ namespace ZwSoft.ZwCAD.DatabaseServices
             entries[key] = value.ObjectId;
             return value.ObjectId;
         }
-        public void Remove(string key) { Track(); entries.Remove(key); }
     }
 }

@@ -76,9 +76,6 @@ namespace ZwSoft.ZwCAD.EditorInput
     public class JigPromptPointOptions : PromptOptions
     {
         public UserInputControls UserInputControls { get; set; }
-        public Point3d BasePoint { get; set; }
-        public bool UseBasePoint { get; set; }
-        public JigPromptPointOptions() : base("") { }
         public JigPromptPointOptions(string message) : base(message) { }
     }
     public class JigPromptAngleOptions : PromptOptions
@@ -86,7 +83,6 @@ namespace ZwSoft.ZwCAD.EditorInput
         public UserInputControls UserInputControls { get; set; }
         public Point3d BasePoint { get; set; }
         public bool UseBasePoint { get; set; }
-        public JigPromptAngleOptions() : base("") { }
         public JigPromptAngleOptions(string message) : base(message) { }
     }
 
@@ -105,12 +101,11 @@ namespace ZwSoft.ZwCAD.EditorInput
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    /// <summary>DXF filter list: code 0 entity type, 8 layer, 2 block name (wildcards, comma lists), -4 and/or/not groups.</summary>
+    /// <summary>DXF filter list: code 0 entity type, 8 layer (wildcards, comma lists), -4 and/or/not groups.</summary>
     public class SelectionFilter
     {
         private readonly TypedValue[] values;
         public SelectionFilter(TypedValue[] values) { this.values = values; }
-        public TypedValue[] GetFilter() { return values; }
 
         internal bool Matches(Entity e)
         {
@@ -145,7 +140,6 @@ namespace ZwSoft.ZwCAD.EditorInput
             {
                 case 0: return Wild(e.DxfName, v);
                 case 8: return Wild(e.Layer, v);
-                case 2: return e is BlockReference && Wild(((BlockReference)e).Name, v);
                 default: return true;
             }
         }
@@ -167,7 +161,6 @@ namespace ZwSoft.ZwCAD.EditorInput
             Point3d p;
             return Editor.TryPoint(s, out p) ? new PromptPointResult(PromptStatus.OK, p) : new PromptPointResult(PromptStatus.Error);
         }
-        public PromptPointResult AcquirePoint(string message) { return AcquirePoint(new JigPromptPointOptions(message)); }
 
         public PromptDoubleResult AcquireAngle(JigPromptAngleOptions options)
         {
@@ -181,7 +174,6 @@ namespace ZwSoft.ZwCAD.EditorInput
                 return new PromptDoubleResult(PromptStatus.OK, d * Math.PI / 180.0);
             return new PromptDoubleResult(PromptStatus.Error);
         }
-        public PromptDoubleResult AcquireAngle(string message) { return AcquireAngle(new JigPromptAngleOptions(message)); }
     }
 
     public abstract class Jig
@@ -194,7 +186,6 @@ namespace ZwSoft.ZwCAD.EditorInput
     {
         protected EntityJig(Entity entity) { Entity = entity; }
         protected Entity Entity { get; private set; }
-        public Entity GetEntity() { return Entity; }
     }
 
     public class Editor
@@ -203,16 +194,12 @@ namespace ZwSoft.ZwCAD.EditorInput
         internal Editor(Document doc) { this.doc = doc; }
 
         public Matrix3d CurrentUserCoordinateSystem { get; set; } = Matrix3d.Identity;
-        public Document Document { get { return doc; } }
 
         public void WriteMessage(string message) { Host.Write(message); }
         public void WriteMessage(string format, params object[] args) { Host.Write(string.Format(format, args)); }
         public void UpdateScreen() { }
-        public void Regen() { }
 
         public PromptSelectionResult GetSelection() { return GetSelection(new PromptSelectionOptions(), null); }
-        public PromptSelectionResult GetSelection(SelectionFilter filter) { return GetSelection(new PromptSelectionOptions(), filter); }
-        public PromptSelectionResult GetSelection(PromptSelectionOptions options) { return GetSelection(options, null); }
 
         /// <summary>Reads entity handles (hex, separated by spaces or commas); an empty line selects nothing.</summary>
         public PromptSelectionResult GetSelection(PromptSelectionOptions options, SelectionFilter filter)
@@ -238,7 +225,6 @@ namespace ZwSoft.ZwCAD.EditorInput
             return Result(space.Where(id => filter == null || filter.Matches((Entity)db.Lookup(id.H))));
         }
 
-        public PromptSelectionResult SelectAll() { return SelectAll(null); }
 
         private static PromptSelectionResult Result(IEnumerable<ObjectId> ids)
         {
@@ -260,7 +246,6 @@ namespace ZwSoft.ZwCAD.EditorInput
             }
         }
 
-        public PromptIntegerResult GetInteger(string message) { return GetInteger(new PromptIntegerOptions(message)); }
 
         public PromptPointResult GetPoint(PromptPointOptions options)
         {
@@ -275,7 +260,6 @@ namespace ZwSoft.ZwCAD.EditorInput
             }
         }
 
-        public PromptPointResult GetPoint(string message) { return GetPoint(new PromptPointOptions(message)); }
 
         public PromptResult GetKeywords(PromptKeywordOptions options)
         {

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using ZwSoft.ZwCAD.ApplicationServices;
-using ZwSoft.ZwCAD.Colors;
 using ZwSoft.ZwCAD.Geometry;
 
 namespace ZwSoft.ZwCAD.DatabaseServices
@@ -18,7 +17,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
     }
     public enum TextHorizontalMode { TextLeft = 0, TextCenter = 1, TextRight = 2, TextAlign = 3, TextMid = 4, TextFit = 5 }
     public enum TextVerticalMode { TextBase = 0, TextBottom = 1, TextVerticalMid = 2, TextTop = 3 }
-    public enum DxfCode { Operator = -4, Start = 0, Text = 1, BlockName = 2, LayerName = 8, Real = 40, Int32 = 90 }
+    public enum DxfCode { Start = 0, Text = 1, LayerName = 8 }
 
     public abstract class Entity : DBObject
     {
@@ -45,11 +44,6 @@ namespace ZwSoft.ZwCAD.DatabaseServices
             }
         }
         public int ColorIndex { get { return colorIndex; } set { Track(); colorIndex = (short)value; } }
-        public Color Color
-        {
-            get { return Color.FromColorIndex(ColorMethod.ByAci, colorIndex); }
-            set { ColorIndex = value.ColorIndex; }
-        }
         public LineWeight LineWeight { get { return lineWeight; } set { Track(); lineWeight = value; } }
         public bool Visible { get { return visible; } set { Track(); visible = value; } }
 
@@ -81,7 +75,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
     {
         internal Point3d center;
         internal double radius;
-        public Circle() { }
+        internal Circle() { }
         public Circle(Point3d center, Vector3d normal, double radius) { this.center = center; this.radius = radius; }
         internal override string DxfName { get { return "CIRCLE"; } }
         public Point3d Center { get { return center; } set { Track(); center = value; } }
@@ -102,13 +96,11 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         internal override string DxfName { get { return "LWPOLYLINE"; } }
         public bool Closed { get { return closed; } set { Track(); closed = value; } }
         public double ConstantWidth { get { return constantWidth; } set { Track(); constantWidth = value; } }
-        public int NumberOfVertices { get { return vertices.Count; } }
         public void AddVertexAt(int index, Point2d pt, double bulge, double startWidth, double endWidth)
         {
             Track();
             vertices.Insert(index, pt);
         }
-        public Point2d GetPoint2dAt(int index) { return vertices[index]; }
         public override void TransformBy(Matrix3d m)
         {
             Track();
@@ -151,10 +143,8 @@ namespace ZwSoft.ZwCAD.DatabaseServices
     public class AttributeDefinition : DBText
     {
         internal string tag = "";
-        internal string prompt = "";
         internal override string DxfName { get { return "ATTDEF"; } }
         public string Tag { get { return tag; } set { Track(); tag = value; } }
-        public string Prompt { get { return prompt; } set { Track(); prompt = value; } }
     }
 
     public class AttributeReference : DBText

@@ -8,7 +8,6 @@ namespace ZwSoft.ZwCAD.Geometry
     {
         public double X, Y;
         public Point2d(double x, double y) { X = x; Y = y; }
-        public override string ToString() { return string.Format("({0},{1})", X, Y); }
     }
 
     public struct Vector3d
@@ -26,8 +25,6 @@ namespace ZwSoft.ZwCAD.Geometry
         }
         public Vector3d TransformBy(Matrix3d m) { return m.Apply(this); }
         public static Vector3d operator *(Vector3d v, double s) { return new Vector3d(v.X * s, v.Y * s, v.Z * s); }
-        public static Vector3d operator +(Vector3d a, Vector3d b) { return new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z); }
-        public override string ToString() { return string.Format("({0},{1},{2})", X, Y, Z); }
     }
 
     public struct Point3d
@@ -36,11 +33,8 @@ namespace ZwSoft.ZwCAD.Geometry
         public Point3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public static Point3d Origin { get { return new Point3d(0, 0, 0); } }
         public Point3d TransformBy(Matrix3d m) { return m.Apply(this); }
-        public double DistanceTo(Point3d p) { return (p - this).Length; }
-        public Vector3d GetVectorTo(Point3d p) { return p - this; }
         public static Vector3d operator -(Point3d a, Point3d b) { return new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z); }
         public static Point3d operator +(Point3d p, Vector3d v) { return new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z); }
-        public static Point3d operator -(Point3d p, Vector3d v) { return new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z); }
         public static bool operator ==(Point3d a, Point3d b) { return a.X == b.X && a.Y == b.Y && a.Z == b.Z; }
         public static bool operator !=(Point3d a, Point3d b) { return !(a == b); }
         public override bool Equals(object o) { return o is Point3d && (Point3d)o == this; }
@@ -71,7 +65,6 @@ namespace ZwSoft.ZwCAD.Geometry
     {
         private double[] m;
         private double[] M { get { return m ?? (m = new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 }); } }
-        public double this[int r, int c] { get { return M[r * 4 + c]; } }
         private Matrix3d(double[] v) { m = v; }
 
         public static Matrix3d Identity { get { return new Matrix3d(null); } }
@@ -116,8 +109,6 @@ namespace ZwSoft.ZwCAD.Geometry
                 }
             return new Matrix3d(r);
         }
-        public Matrix3d PostMultiplyBy(Matrix3d b) { return this * b; }
-        public Matrix3d PreMultiplyBy(Matrix3d b) { return b * this; }
 
         /// <summary>Inverse of an affine matrix (3x3 part by cofactors).</summary>
         public Matrix3d Inverse()
