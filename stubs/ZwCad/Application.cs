@@ -88,7 +88,7 @@ namespace ZwSoft.ZwCAD.ApplicationServices
             t.Start();
         }
 
-        /// <summary>Reads one line while pumping window messages; null on "*Cancel*" or end of input.</summary>
+        /// <summary>Reads one line while pumping window messages; null on end of input, or on "*Cancel*" at a command's own prompt.</summary>
         public static string ReadInput(string prompt) { return ReadInput(prompt, false); }
 
         /// <summary>At the command prompt, text queued by SendStringToExecute runs as soon as it comes.</summary>
@@ -103,7 +103,7 @@ namespace ZwSoft.ZwCAD.ApplicationServices
                 if (q.TryTake(out s, 15))
                 {
                     Write(s + "\n");
-                    return s.Trim() == "*Cancel*" ? null : s;
+                    return !commandPrompt && s.Trim() == "*Cancel*" ? null : s;
                 }
                 if (q.IsCompleted) return null;
                 System.Windows.Forms.Application.DoEvents();

@@ -146,7 +146,7 @@ namespace ValdaRex.Tests
         }
 
         [Fact]
-        public void HelperCirclesAreAddedOnceRemovedAndDiameterBelowTwoRefused()
+        public void HelperCirclesAreAddedOnceRemovedRedrawnAndDiameterBelowTwoRefused()
         {
             Cad.Reset();
             var form = Cad.NewForm();
@@ -160,6 +160,11 @@ namespace ValdaRex.Tests
             Assert.Equal(new[] { 12.5 }, Circles());
             Host.Execute("skf0");
             Assert.Empty(Circles());
+            Cad.Expect(Type("2.5", "btnOK"));
+            Cad.Click(form, "btnFzyDia");
+            Host.RunPending();
+            Assert.Equal(new[] { 1.25 }, Circles());
+            PublicData.Pub_FuZhuXian_DbVal = 25;
         }
 
         private static double[] Circles()
@@ -182,6 +187,7 @@ namespace ValdaRex.Tests
             Cad.Place(form, "围护测斜", 1);
             Cad.Field<CheckBox>(form, "ckHideNoInChart").Checked = true;
             Assert.All(Cad.Blocks(), b => Assert.False(b.TextVisible));
+            Assert.Contains("3个测点编号被隐藏", Cad.Output.ToString());
             var b0 = Cad.Blocks();
             Cad.Click(form, "btnPointToTop");
             Assert.Equal(new[] { b0[0].Id, b0[2].Id, b0[1].Id }, DrawOrder());

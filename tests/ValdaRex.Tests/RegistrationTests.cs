@@ -108,6 +108,8 @@ namespace ValdaRex.Tests
             File.Delete(ActivationFile);
             Assert.True(lowered);
             Assert.True(PublicData.Init_Finished);
+            Assert.True(Cad.WaitFor(() => Cad.Output.ToString().Contains("网络错误:")));
+            Assert.Matches("网络错误:[^,]", Cad.Output.ToString());
         }
 
         [Fact]

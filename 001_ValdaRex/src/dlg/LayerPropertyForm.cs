@@ -789,8 +789,8 @@ namespace ValdaRex.dlg
                 var lst = BllHelper.GetMeasurePointsByLayerName(layer.LayerName, false);
                 // Point labels are visible when the box is cleared.
                 DalraLia.BatchProcessPointVisible(db, lst, !ckHideNoInChart.Checked);
-                // Counts once per layer in the list, whatever the number of points on it.
-                counter++;
+                // Counts the points whose numbers were hidden or shown.
+                counter += lst.Count;
             }
 
             SkCadUtil.GetEditor().UpdateScreen();

@@ -61,9 +61,9 @@ namespace ValdaRex.webcall
                     }
                 }
                 var response = client.Execute<ResultInfo>(request);
-                // Any non-null content goes to the deserializer. Content that isn't a ResultInfo
+                // Any non-empty content goes to the deserializer. Content that isn't a ResultInfo
                 // throws into the catch below, and the call returns null.
-                if (response.Content != null)
+                if (!string.IsNullOrEmpty(response.Content))
                 {
                     ResultInfo objJsonS = Newtonsoft.Json.JsonConvert.DeserializeObject<ResultInfo>(response.Content.ToString());
                     return objJsonS;
