@@ -208,8 +208,8 @@ namespace ValdaRex.util
         /// </summary>
         public static void AddFuZhuXianEntityToBlock(double dia)
         {
-            // Diameters below 2.0, the dialog's lower limit, are ignored and no block definition is touched.
-            if (dia < 2.0)
+            // Diameters below the dialog's lower limit are ignored and no block definition is touched.
+            if (dia < PublicData.FUZHUYUAN_MIN_DIA)
                 return;
 
             Database db = HostApplicationServices.WorkingDatabase;

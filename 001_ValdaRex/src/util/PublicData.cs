@@ -24,6 +24,8 @@ namespace ValdaRex.util
         /// <summary>测点块中编号属性的标记</summary>
         public static readonly string POINT_TEXT_NAME = "CDBH";
         public static readonly double TEXT_HEIGHT_INIT_VAL = 3.0;
+        /// <summary>辅助圆直径的下限</summary>
+        public static readonly double FUZHUYUAN_MIN_DIA = 2.0;
         /// <summary>注册审核通过后的联网激活次数</summary>
         public static readonly int JIHUO_COUNT = 30;
 
@@ -145,11 +147,11 @@ namespace ValdaRex.util
         }
 
         /// <summary>
-        /// 辅助圆直径须为不小于 2.0 的数
+        /// 辅助圆直径须为不小于 FUZHUYUAN_MIN_DIA 的数
         /// </summary>
         public static bool IsVaildFuZhuYuan(string strVal, out double val)
         {
-            return double.TryParse(strVal, out val) && val >= 2.0;
+            return double.TryParse(strVal, out val) && val >= FUZHUYUAN_MIN_DIA;
         }
 
         /// <summary>
