@@ -18,10 +18,13 @@ namespace ZwSoft.ZwCAD.Geometry
         public static Vector3d YAxis { get { return new Vector3d(0, 1, 0); } }
         public static Vector3d ZAxis { get { return new Vector3d(0, 0, 1); } }
         public double Length { get { return Math.Sqrt(X * X + Y * Y + Z * Z); } }
-        public double GetAngleTo(Vector3d v)
+        /// <summary>Angle to v in radians (0 to 2π), turning anticlockwise about referenceVector.</summary>
+        public double GetAngleTo(Vector3d v, Vector3d referenceVector)
         {
             double d = (X * v.X + Y * v.Y + Z * v.Z) / (Length * v.Length);
-            return Math.Acos(Math.Max(-1.0, Math.Min(1.0, d)));
+            double a = Math.Acos(Math.Max(-1.0, Math.Min(1.0, d)));
+            double turn = (Y * v.Z - Z * v.Y) * referenceVector.X + (Z * v.X - X * v.Z) * referenceVector.Y + (X * v.Y - Y * v.X) * referenceVector.Z;
+            return turn < 0 ? 2 * Math.PI - a : a;
         }
         public Vector3d TransformBy(Matrix3d m) { return m.Apply(this); }
         public static Vector3d operator *(Vector3d v, double s) { return new Vector3d(v.X * s, v.Y * s, v.Z * s); }

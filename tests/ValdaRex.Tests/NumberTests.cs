@@ -93,6 +93,18 @@ namespace ValdaRex.Tests
             Cad.Expect(f => DoubleClick(f, 0, 5), f => Cad.Click(f, "btnCustNamed"));
             Host.Execute("ff");
             Assert.Equal(new[] { "WD8", "WD9", "WD7" }, Cad.Blocks().Select(x => x.Text));
+
+            // a point moved to a layer outside the list keeps its number
+            using (Transaction tr = Cad.Db.TransactionManager.StartTransaction())
+            {
+                ((Entity)tr.GetObject(b[0].Id, OpenMode.ForWrite)).Layer = "0";
+                tr.Commit();
+            }
+            Cad.Input(b[0].Handle + "\n1\n");
+            Cad.Expect(f => DoubleClick(f, 0, 5), f => Cad.Click(f, "btnCustNamed"));
+            Host.Execute("ff");
+            Assert.Equal(new[] { "WD8", "WD9", "WD7" }, Cad.Blocks().Select(x => x.Text));
+            Assert.DoesNotContain("命令出错", Cad.Output.ToString());
         }
 
         [Fact]
@@ -216,6 +228,20 @@ namespace ValdaRex.Tests
             Cad.Expect(f => f.DialogResult = DialogResult.Yes);
             Cad.Click(form, "btnDelEntitys");
             Assert.Equal(new[] { "CX1", "CX2", "LZ1" }, Cad.Blocks().Select(b => b.Text));
+
+            // a point moved to a layer outside the list: erased, nothing renumbered there
+            using (Transaction tr = Cad.Db.TransactionManager.StartTransaction())
+            {
+                ((Entity)tr.GetObject(Cad.Blocks()[2].Id, OpenMode.ForWrite)).Layer = "0";
+                tr.Commit();
+            }
+            int height = form.Height;
+            Cad.Input(Cad.Blocks()[2].Handle + "\n");
+            Cad.Expect(f => f.DialogResult = DialogResult.Yes);
+            Cad.Click(form, "btnDelEntitys");
+            Assert.Equal(new[] { "CX1", "CX2" }, Cad.Blocks().Select(b => b.Text));
+            Assert.DoesNotContain(Cad.Messages, m => m.StartsWith("智能删除"));
+            Assert.Equal(height, form.Height);
         }
 
         [Fact]

@@ -7,6 +7,8 @@ using ValdaRex.dlg;
 using ValdaRex.util;
 using Xunit;
 using ZwSoft.ZwCAD.ApplicationServices;
+using ZwSoft.ZwCAD.DatabaseServices;
+using ZwSoft.ZwCAD.Geometry;
 
 namespace ValdaRex.Tests
 {
@@ -53,6 +55,7 @@ namespace ValdaRex.Tests
         public void DoubleClickPlacesNumberedPointAndFfRepeatsUntilCancel()
         {
             Cad.Reset("10,20\n30,40\n*Cancel*\n");
+            SkCadUtil.GetEditor().CurrentUserCoordinateSystem = Matrix3d.Rotation(-Math.PI / 6, Vector3d.ZAxis, Point3d.Origin);
             LayerPropertyForm form = null;
             Cad.Expect(f => { form = (LayerPropertyForm)f; Cad.Call(f, "dataGridView1_CellDoubleClick", f, new DataGridViewCellEventArgs(0, 1)); });
             Host.Execute("ff");
@@ -61,6 +64,7 @@ namespace ValdaRex.Tests
             Assert.Equal("$围护测斜", p.Layer);
             Assert.Equal("CX1", p.Text);
             Assert.Equal(10, p.Position.X);
+            Assert.Equal(2 * Math.PI - Math.PI / 6, p.Rotation, 6); // UCS turned clockwise
             Assert.Equal(2, Cad.Field<DataGridView>(form, "dataGridView1").Rows[1].Cells[6].Value);
             Assert.Equal(1, form.MeasurePointCount);
             Assert.Equal(new[] { "" }, Host.Pending);
@@ -136,6 +140,7 @@ namespace ValdaRex.Tests
             var title = Cad.Texts().Single(t => t.TextString == "图例");
             Assert.Equal(200 + 10 * PublicData.TEXT_HEIGHT_INIT_VAL, title.Position.X, 6);
             Assert.Equal(PublicData.TEXT_HEIGHT_INIT_VAL, title.Height, 6);
+            Assert.Equal(TextVerticalMode.TextVerticalMid, title.VerticalMode);
             var symbols = Cad.Blocks().Where(b => b.Text == null).ToList();
             Assert.Equal(new[] { "$围护顶部", "$立柱桩" }, symbols.Select(s => s.Layer));
         }

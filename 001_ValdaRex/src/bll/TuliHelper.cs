@@ -52,10 +52,10 @@ namespace ValdaRex.bll
                 row++;
                 double y = pt.Y - row * rowH;
                 ElbeRex.InsertBlockReferenceWithoutText(blkId, new Point3d(pt.X + 2 * h, y, 0), 0, scale, true);
-                ents.Add(DalraLia.CreateText(db, sp.MeasurePointName, "Standard", new Point3d(pt.X + 9 * h, y - h / 2, 0), (int)ColorEnum.kWhite, h));
-                ents.Add(DalraLia.CreateText(db, points.Count + "个", "Standard", new Point3d(pt.X + 17 * h, y - h / 2, 0), (int)ColorEnum.kWhite, h));
+                ents.Add(DalraLia.CreateText(db, sp.MeasurePointName, "Standard", new Point3d(pt.X + 9 * h, y, 0), (int)ColorEnum.kWhite, h));
+                ents.Add(DalraLia.CreateText(db, points.Count + "个", "Standard", new Point3d(pt.X + 17 * h, y, 0), (int)ColorEnum.kWhite, h));
             }
-            ents.Add(DalraLia.CreateText(db, TULI_TITLE, "Standard", new Point3d(pt.X + 10 * h, pt.Y + h / 2, 0), (int)ColorEnum.kWhite, h));
+            ents.Add(DalraLia.CreateText(db, TULI_TITLE, "Standard", new Point3d(pt.X + 10 * h, pt.Y + h, 0), (int)ColorEnum.kWhite, h));
             List<Point3d> frame = new List<Point3d>
             {
                 new Point3d(pt.X, pt.Y + rowH, 0), new Point3d(pt.X + 20 * h, pt.Y + rowH, 0),

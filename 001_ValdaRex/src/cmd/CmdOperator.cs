@@ -320,11 +320,15 @@ namespace ValdaRex.cmd
                                 // The prefix comes from the first selected entity's layer and is
                                 // applied to the whole selection.
                                 SkLayerProperty skLayerProperty = SkLayerHelper.GetLayerProperty(PublicData.Pub_AllLayerNameLst, inputEntityLst[0].Layer);
-                                MyReNamePointEx reName = new MyReNamePointEx(skLayerProperty.NamePreStr, nbeginNum);
-                                DalraLia.BatchAlertPointName(workingDb, inputEntityLst, skLayerProperty.NamePreStr, reName);
-                                SkCadUtil.GetEditor().UpdateScreen();
-                                SkCadUtil.SendEscKey();
-                                PublicData.LastPlacedBlkName = string.Empty;
+                                // Points on a layer outside the list have no prefix and are left as they are.
+                                if (skLayerProperty != null)
+                                {
+                                    MyReNamePointEx reName = new MyReNamePointEx(skLayerProperty.NamePreStr, nbeginNum);
+                                    DalraLia.BatchAlertPointName(workingDb, inputEntityLst, skLayerProperty.NamePreStr, reName);
+                                    SkCadUtil.GetEditor().UpdateScreen();
+                                    SkCadUtil.SendEscKey();
+                                    PublicData.LastPlacedBlkName = string.Empty;
+                                }
                             }
 
                         }

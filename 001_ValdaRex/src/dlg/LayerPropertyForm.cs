@@ -503,6 +503,7 @@ namespace ValdaRex.dlg
                     {
                         List<MeasurePoint> measPoints = BllHelper.GetMeasurePointsByLayerName(layerName, true);
                         SkLayerProperty layerData = SkLayerHelper.GetLayerProperty(PublicData.Pub_AllLayerNameLst, layerName);
+                        if (layerData == null) continue; //不在测点层列表中的层不编排
 
                         IEditName editName = new MyReNamePoint(layerData.NamePreStr);
                         DalraLia.BatchAlertPointName(db, measPoints, editName);
@@ -655,7 +656,9 @@ namespace ValdaRex.dlg
             Editor editor = SkCadUtil.GetEditor();
             Database db = SkCadUtil.GetWorkingDatabase();
 
-            ObjectId[] ids = editor.GetSelection().Value.GetObjectIds();
+            PromptSelectionResult pr = editor.GetSelection();
+            if (pr.Status != PromptStatus.OK) return;
+            ObjectId[] ids = pr.Value.GetObjectIds();
             if (ids.Length == 0) return;
 
             using (Transaction transaction = db.TransactionManager.StartTransaction())

@@ -85,7 +85,7 @@ namespace ValdaRex.dlg
             {
                 // Eleven digits, starting with 1 and followed by 3, 4, 5, 7, 8 or 9. For example,
                 // 13812345678 passes and 12812345678 fails.
-                string mPattern = @"^1[3|4|5|7|8|9][0-9]{9}$";
+                string mPattern = @"^1[345789][0-9]{9}$";
                 bool isMatch = Regex.IsMatch(machineInfo.user_phone, mPattern);
                 if (!isMatch)
                 {
@@ -99,13 +99,13 @@ namespace ValdaRex.dlg
             {
                 MachineInfo responseMachineInfo;
                 ResultInfo resultInfo = WebApiCall.RegMachine(machineInfo, out responseMachineInfo);
-                // Polling for approval starts as soon as the call returns, and the button stays
-                // disabled afterwards.
+                // Polling for approval starts as soon as the call returns. The button is disabled
+                // only once the service has answered, so a failed call can be retried.
                 this.timer1.Start();
-                this.btnReg.Enabled = false;
 
                 if (resultInfo != null)
                 {
+                    this.btnReg.Enabled = false;
                     edtUserName.ReadOnly = true;
                     edtCompanyName.ReadOnly = true;
                     edtPhoneNum.ReadOnly = true;

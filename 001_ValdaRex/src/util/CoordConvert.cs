@@ -40,9 +40,9 @@ namespace ValdaRex.util
             Editor ed = doc.Editor;
             Vector3d axisX = ed.CurrentUserCoordinateSystem.CoordinateSystem3d.Xaxis;
             Vector3d ucsX = Vector3d.XAxis;
-            // GetAngleTo gives an unsigned angle in radians, from 0 to π. A UCS turned 30° either
-            // way returns the same value.
-            double AngleXtoUSC = axisX.GetAngleTo(ucsX);
+            // Measured anticlockwise about Z from the world X axis, in radians from 0 to 2π, so a
+            // UCS turned 30° clockwise gives 330°.
+            double AngleXtoUSC = ucsX.GetAngleTo(axisX, Vector3d.ZAxis);
             return AngleXtoUSC;
         }
 

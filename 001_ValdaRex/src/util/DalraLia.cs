@@ -69,13 +69,14 @@ namespace ValdaRex.util
                     tsId = tsTable["Standard"];
                 }
 
-                // With centre/bottom alignment, AlignmentPoint rather than Position fixes where
-                // the text sits. pt is therefore the bottom-centre of the string.
+                // pt is set as both Position and AlignmentPoint, so it fixes where the text sits
+                // for every alignment: left/base uses Position, the others AlignmentPoint.
                 acText = new DBText
                 {
                     TextString = strText,
-                    HorizontalMode = TextHorizontalMode.TextCenter,
-                    VerticalMode = TextVerticalMode.TextBottom,
+                    HorizontalMode = hAlign,
+                    VerticalMode = vAlign,
+                    Position = pt,
                     AlignmentPoint = pt,
                     Height = height,
                     WidthFactor = widthFactor,

@@ -154,9 +154,9 @@ namespace ValdaRex.util
                 catch (System.Exception ee)
                 {
                     // The error is reported but not rethrown. Without Commit, disposing the
-                    // transaction discards everything made in it.
+                    // transaction discards everything made in it, so nothing is placed.
                     SkCadUtil.WriteMessage("\n出错了:" + ee.Message +"\n");
-                    return blockIns.ObjectId;
+                    return ObjectId.Null;
                 }
             
             }
