@@ -79,8 +79,8 @@ namespace ValdaRex.dlg
                     ValdaRex.util.MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的浮点数!");
                     return;
                 }
-                // Exactly 2.0 is accepted.
-                if (nval < 2.0)
+                // Exactly the lower limit is accepted.
+                if (nval < ValdaRex.util.PublicData.FUZHUYUAN_MIN_DIA)
                 {
                     ValdaRex.util.MsgBox.Error("辅助圆直径不能小于2.0m!");
                     return;
