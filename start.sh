@@ -4,7 +4,7 @@
 # Usage: bash start.sh [drawing.dwg]
 set -euo pipefail
 cd "$(dirname "$0")"
-for p in 001_ValdaRex stubs/ZwCadHost stubs/Updater stubs/RegService; do
+for p in ValdaRex stubs/ZwCadHost stubs/Updater stubs/RegService; do
   dotnet build -nologo -v q "$p" >/dev/null
 done
 # The plug-in's service name points at this machine (a setting outside the code).
