@@ -45,7 +45,7 @@ namespace ValdaRex.bll
             }
             //------import quanora blk end
 
-            ObjectId obj = ElbeRex.PlaceBlockByName(blockName, provider);
+            ObjectId obj = SkBlockHelper.PlaceBlockByName(blockName, provider);
             // LastPlacedBlkName changes only on a successful placement. A Null id instead sets
             // IsPopDlg.
             if (ObjectId.Null == obj)
@@ -71,19 +71,19 @@ namespace ValdaRex.bll
             // Reads the working database, which need not be the active document's.
             Database m_Database = SkCadUtil.GetWorkingDatabase();
             List<MeasurePoint> pList = new List<MeasurePoint>();
-            List<Entity> eList = DalraLia.GetAllEntitiesByLayerName(m_Database, layerName, true);
+            List<Entity> eList = SkEntityHelper.GetAllEntitiesByLayerName(m_Database, layerName, true);
             foreach (Entity entity in eList)
             {
                 // Exact type match, so subclasses of BlockReference and all other entities on the
                 // layer are skipped.
                 if (entity.GetType() == typeof(BlockReference))
                 {
-                    MeasurePoint measurePoint = new MeasurePoint(entity, DalraLia.GetPointName(entity as BlockReference));
+                    MeasurePoint measurePoint = new MeasurePoint(entity, SkEntityHelper.GetPointName(entity as BlockReference));
                     pList.Add(measurePoint);
                 }
             }
 
-            // Without sorting, the order is whatever DalraLia returns.
+            // Without sorting, the order is whatever SkEntityHelper returns.
             if (sort)
             {
                 IComparer<MeasurePoint> comparer = new Comparer.MeasurePointComparer();

@@ -27,7 +27,7 @@ namespace ValdaRex.bll
             List<Entity> oldEnts = SkLayerHelper.GetTextInfoByLayerName(db, TULI_TITLE, null).Ents;
             for (int i = 0; i < PublicData.POINT_COUNT; i++)
             {
-                oldEnts.AddRange(DalraLia.GetAllEntitiesByLayerName(db, PublicData.Pub_AllLayerNameLst[i].LayerName, false));
+                oldEnts.AddRange(SkEntityHelper.GetAllEntitiesByLayerName(db, PublicData.Pub_AllLayerNameLst[i].LayerName, false));
             }
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
@@ -47,28 +47,28 @@ namespace ValdaRex.bll
             {
                 SkLayerProperty sp = PublicData.Pub_AllLayerNameLst[i];
                 List<MeasurePoint> points = BllHelper.GetMeasurePointsByLayerName(sp.LayerName, false);
-                ObjectId blkId = ElbeRex.FindBlock(db, sp.LayerName.Substring(1));
+                ObjectId blkId = SkBlockHelper.FindBlock(db, sp.LayerName.Substring(1));
                 if (points.Count == 0 || blkId.IsNull) continue;
                 row++;
                 double y = pt.Y - row * rowH;
-                ElbeRex.InsertBlockReferenceWithoutText(blkId, new Point3d(pt.X + 2 * h, y, 0), 0, scale, true);
-                ents.Add(DalraLia.CreateText(db, sp.MeasurePointName, "Standard", new Point3d(pt.X + 9 * h, y, 0), (int)ColorEnum.kWhite, h));
-                ents.Add(DalraLia.CreateText(db, points.Count + "个", "Standard", new Point3d(pt.X + 17 * h, y, 0), (int)ColorEnum.kWhite, h));
+                SkBlockHelper.InsertBlockReferenceWithoutText(blkId, new Point3d(pt.X + 2 * h, y, 0), 0, scale, true);
+                ents.Add(SkEntityHelper.CreateText(db, sp.MeasurePointName, "Standard", new Point3d(pt.X + 9 * h, y, 0), (int)ColorEnum.kWhite, h));
+                ents.Add(SkEntityHelper.CreateText(db, points.Count + "个", "Standard", new Point3d(pt.X + 17 * h, y, 0), (int)ColorEnum.kWhite, h));
             }
-            ents.Add(DalraLia.CreateText(db, TULI_TITLE, "Standard", new Point3d(pt.X + 10 * h, pt.Y + h, 0), (int)ColorEnum.kWhite, h));
+            ents.Add(SkEntityHelper.CreateText(db, TULI_TITLE, "Standard", new Point3d(pt.X + 10 * h, pt.Y + h, 0), (int)ColorEnum.kWhite, h));
             List<Point3d> frame = new List<Point3d>
             {
                 new Point3d(pt.X, pt.Y + rowH, 0), new Point3d(pt.X + 20 * h, pt.Y + rowH, 0),
                 new Point3d(pt.X + 20 * h, pt.Y - (row + 1) * rowH, 0), new Point3d(pt.X, pt.Y - (row + 1) * rowH, 0)
             };
-            ents.Add(DalraLia.CreatePolyline(frame, ColorEnum.kWhite, 0, true));
+            ents.Add(SkEntityHelper.CreatePolyline(frame, ColorEnum.kWhite, 0, true));
 
             ObjectId layerId = SkLayerHelper.CreateLayer(db, tuliLayer.LayerName, tuliLayer.ColorValue);
             foreach (Entity ent in ents)
             {
                 ent.LayerId = layerId;
             }
-            DalraLia.AddEntityToModelSpace(db, ents);
+            SkEntityHelper.AddEntityToModelSpace(db, ents);
             SkCadUtil.GetEditor().UpdateScreen();
             SkCadUtil.WriteMessage(string.Format("图例生成完成,共{0}种测点\n", row));
         }

@@ -260,15 +260,15 @@ namespace ValdaRex.cmd
         {
             // Helper lines go into the block definition. The references are then refreshed so
             // existing inserts show the change.
-            ElbeRex.AddFuZhuXianEntityToBlock(PublicData.Pub_FuZhuXian_DbVal);
-            ElbeRex.UpdateBlockRefrence();
+            SkBlockHelper.AddFuZhuXianEntityToBlock(PublicData.Pub_FuZhuXian_DbVal);
+            SkBlockHelper.UpdateBlockRefrence();
         }
 
         [CommandMethod("skf0")]
         public void skf0()
         {
-            ElbeRex.RemoveFuZhuXianEntityFromBlock();
-            ElbeRex.UpdateBlockRefrence();
+            SkBlockHelper.RemoveFuZhuXianEntityFromBlock();
+            SkBlockHelper.UpdateBlockRefrence();
         }
 
         [CommandMethod("ff")]
@@ -307,7 +307,7 @@ namespace ValdaRex.cmd
                     {
                         Database workingDb = SkCadUtil.GetWorkingDatabase();
                         int beginNum = Convert.ToInt32(setupForm.ResultStr);
-                        List<Entity> inputEntityLst = DalraLia.GetSelectionHoles(workingDb, true);
+                        List<Entity> inputEntityLst = SkEntityHelper.GetSelectionHoles(workingDb, true);
                         if (inputEntityLst.Count > 0)
                         {
 
@@ -324,7 +324,7 @@ namespace ValdaRex.cmd
                                 if (skLayerProperty != null)
                                 {
                                     MyReNamePointEx reName = new MyReNamePointEx(skLayerProperty.NamePreStr, nbeginNum);
-                                    DalraLia.BatchAlertPointName(workingDb, inputEntityLst, skLayerProperty.NamePreStr, reName);
+                                    SkEntityHelper.BatchAlertPointName(workingDb, inputEntityLst, skLayerProperty.NamePreStr, reName);
                                     SkCadUtil.GetEditor().UpdateScreen();
                                     SkCadUtil.SendEscKey();
                                     PublicData.LastPlacedBlkName = string.Empty;

@@ -424,7 +424,7 @@ namespace ValdaRex.dlg
             for (int i = 0; i < PublicData.POINT_COUNT; i++)
             {
                 SkLayerProperty layerData = PublicData.Pub_AllLayerNameLst[i];
-                var measPoints = DalraLia.GetAllMeasurePointsByLayerName(db, layerData.LayerName);
+                var measPoints = SkEntityHelper.GetAllMeasurePointsByLayerName(db, layerData.LayerName);
 
                 if (measPoints.Count > 0)
                 {
@@ -468,7 +468,7 @@ namespace ValdaRex.dlg
             try
             {
                 Database db = SkCadUtil.GetWorkingDatabase();
-                List<Entity> ents = DalraLia.GetEntitysFromSelectedObjs(db);
+                List<Entity> ents = SkEntityHelper.GetEntitysFromSelectedObjs(db);
                 if (ents.Count == 0) return;
 
                 // Holds one entry per erased entity, so a layer can appear several times and is
@@ -506,7 +506,7 @@ namespace ValdaRex.dlg
                         if (layerData == null) continue; //不在测点层列表中的层不编排
 
                         IEditName editName = new MyReNamePoint(layerData.NamePreStr);
-                        DalraLia.BatchAlertPointName(db, measPoints, editName);
+                        SkEntityHelper.BatchAlertPointName(db, measPoints, editName);
                     }
                 }
                 SkCadUtil.GetEditor().UpdateScreen();
@@ -531,7 +531,7 @@ namespace ValdaRex.dlg
                 try
                 {
                     // Scales from the previous scale to the entered one.
-                    bool r = ElbeRex.ScaleAllBlockRefrence(
+                    bool r = SkBlockHelper.ScaleAllBlockRefrence(
                         PublicData.Pub_BiLi_Scale, dlg.ScaleValue, new JcpScaleProvider());
                     // The in-memory scale changes only when block scaling reports success. The
                     // drawing data below always receives the entered value.
@@ -578,12 +578,12 @@ namespace ValdaRex.dlg
                 // monitoring-point entities are scaled by it about the legend centre.
                 double val1 = scaleVal * PublicData.TEXT_HEIGHT_INIT_VAL / tuliInfo.Height;
                 //图块文字缩放
-                DalraLia.ScaleEntities(db, tuliInfo.Ents, tuliInfo.CenterPoint, val1);
+                SkEntityHelper.ScaleEntities(db, tuliInfo.Ents, tuliInfo.CenterPoint, val1);
                 //测斜孔也要缩放
                 var ents = new List<Entity>();
                 for (int i = 0; i < PublicData.POINT_COUNT; i++)
                 {
-                    var elist = DalraLia.GetAllEntitiesByLayerName(db,
+                    var elist = SkEntityHelper.GetAllEntitiesByLayerName(db,
                         PublicData.Pub_AllLayerNameLst[i].LayerName, false);
                     if (elist.Count > 0)
                     {
@@ -591,7 +591,7 @@ namespace ValdaRex.dlg
                     }
                 }
                 if (ents.Count > 0)
-                    DalraLia.ScaleEntities(db, ents, tuliInfo.CenterPoint, val1);
+                    SkEntityHelper.ScaleEntities(db, ents, tuliInfo.CenterPoint, val1);
             }
         }
 
@@ -769,7 +769,7 @@ namespace ValdaRex.dlg
                         // happens only when they are shown, and the dialog then closes.
                         SkCadUtil.SendCmd("skf0", true);
                         SkCadUtil.SendCmd("skf1", true);
-                        ElbeRex.UpdateBlockRefrence();
+                        SkBlockHelper.UpdateBlockRefrence();
                         this.DialogResult = DialogResult.Cancel;
                     }
                 }
@@ -791,7 +791,7 @@ namespace ValdaRex.dlg
             {
                 var lst = BllHelper.GetMeasurePointsByLayerName(layer.LayerName, false);
                 // Point labels are visible when the box is cleared.
-                DalraLia.BatchProcessPointVisible(db, lst, !ckHideNoInChart.Checked);
+                SkEntityHelper.BatchProcessPointVisible(db, lst, !ckHideNoInChart.Checked);
                 // Counts the points whose numbers were hidden or shown.
                 counter += lst.Count;
             }

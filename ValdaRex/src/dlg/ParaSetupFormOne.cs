@@ -75,7 +75,7 @@ namespace ValdaRex.dlg
             Database db = SkCadUtil.GetWorkingDatabase();
             List<MeasurePoint> measurePoints = BllHelper.GetMeasurePointsByLayerName(PublicData.Pub_AllLayerNameLst[this.layerIndex].LayerName, false);
             MyAlertNamePre myedit = new MyAlertNamePre(this.edtNamePre.Text);
-            DalraLia.BatchAlertPointName(db, measurePoints, myedit);
+            SkEntityHelper.BatchAlertPointName(db, measurePoints, myedit);
             SkCadUtil.GetEditor().UpdateScreen();
             MsgBox.Info(string.Format("{0}个测点名称更改完成！", myedit.getCount()));
         }
@@ -99,7 +99,7 @@ namespace ValdaRex.dlg
                 // Uses the stored prefix, not the text box, so an edited but unsaved prefix has no
                 // effect on renumbering.
                 MyReNamePoint myrename = new MyReNamePoint(PublicData.Pub_AllLayerNameLst[this.layerIndex].NamePreStr);
-                DalraLia.BatchAlertPointName(db, measurePointNoBlankName, myrename);
+                SkEntityHelper.BatchAlertPointName(db, measurePointNoBlankName, myrename);
                 SkCadUtil.GetEditor().UpdateScreen();
                 
             }
@@ -141,7 +141,7 @@ namespace ValdaRex.dlg
             Database db = SkCadUtil.GetWorkingDatabase();
             List<MeasurePoint> measurePoints = BllHelper.GetMeasurePointsByLayerName(PublicData.Pub_AllLayerNameLst[this.layerIndex].LayerName, false);
             MyCancelNamed myrename = new MyCancelNamed();
-            DalraLia.BatchAlertPointName(db, measurePoints, myrename);
+            SkEntityHelper.BatchAlertPointName(db, measurePoints, myrename);
             SkCadUtil.GetEditor().UpdateScreen();
             MsgBox.Info(string.Format("{0}个测点名称被取消了编号！", measurePoints.Count));
         }

@@ -176,7 +176,7 @@ namespace ValdaRex.util
         /// <param name="layerName"></param>
         public static void SetLayersToTop(this Database db, string layerName)
         {
-            var lst = DalraLia.GetAllEntitiesByLayerName(db, layerName, true);
+            var lst = SkEntityHelper.GetAllEntitiesByLayerName(db, layerName, true);
             // No entities on the layer means no draw-order change and no transaction.
             if (lst.Count == 0)
                 return;

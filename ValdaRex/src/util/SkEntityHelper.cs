@@ -12,7 +12,7 @@ namespace ValdaRex.util
     /// Static helpers for building entities and for finding, renaming, hiding, selecting and
     /// scaling survey-point blocks in the drawing's database.
     /// </summary>
-    public static class DalraLia
+    public static class SkEntityHelper
     {
 
         /// <summary>
@@ -419,7 +419,7 @@ namespace ValdaRex.util
                     Entity ent = trans.GetObject(objId, OpenMode.ForRead) as Entity;
                     // Exact type equality leaves out types derived from BlockReference. The block
                     // name must also pass IsExistBlockName.
-                    if (ent.GetType() == typeof(BlockReference) && ElbeRex.IsExistBlockName((ent as BlockReference).Name))
+                    if (ent.GetType() == typeof(BlockReference) && SkBlockHelper.IsExistBlockName((ent as BlockReference).Name))
                     {
                         ents.Add(ent);
                     }
@@ -496,7 +496,7 @@ namespace ValdaRex.util
                     BlockReference ent = objId.GetObject(OpenMode.ForRead) as BlockReference;
                     if (ent != null)
                     {
-                        if (!ElbeRex.IsExistBlockName(ent.Name))
+                        if (!SkBlockHelper.IsExistBlockName(ent.Name))
                             continue;
                         // The reference layer is taken from the first block that passes the name
                         // check. With onlySelectSameLayerEntity set, later blocks are kept only

@@ -10,7 +10,7 @@ using ValdaRex.model;
 
 namespace ValdaRex.util
 {
-    public static class ElbeRex
+    public static class SkBlockHelper
     {
         /// <summary>
         /// 动态块
