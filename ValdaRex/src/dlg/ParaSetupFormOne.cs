@@ -108,7 +108,7 @@ namespace ValdaRex.dlg
         }
 
         //本类型图层置顶
-        private void btnDeleteTypePoint_Click(object sender, EventArgs e)
+        private void btnTypePointToTop_Click(object sender, EventArgs e)
         {
             Database db = SkCadUtil.GetWorkingDatabase();
             SkLayerHelper.SetLayersToTop(db, PublicData.Pub_AllLayerNameLst[this.layerIndex].LayerName);
