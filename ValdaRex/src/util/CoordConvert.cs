@@ -20,8 +20,8 @@ namespace ValdaRex.util
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
             // CurrentUserCoordinateSystem maps UCS to WCS, so its inverse maps WCS to UCS.
-            Matrix3d current_ucs_to_wcs_matrix = ed.CurrentUserCoordinateSystem.Inverse();
-            return worldPoint.TransformBy(current_ucs_to_wcs_matrix);
+            Matrix3d current_wcs_to_ucs_matrix = ed.CurrentUserCoordinateSystem.Inverse();
+            return worldPoint.TransformBy(current_wcs_to_ucs_matrix);
         }
 
         public static Point3d UcsToWcs(Point3d userPoint)
@@ -38,12 +38,11 @@ namespace ValdaRex.util
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
-            Vector3d axisX = ed.CurrentUserCoordinateSystem.CoordinateSystem3d.Xaxis;
-            Vector3d ucsX = Vector3d.XAxis;
+            Vector3d ucsX = ed.CurrentUserCoordinateSystem.CoordinateSystem3d.Xaxis;
+            Vector3d worldX = Vector3d.XAxis;
             // Measured anticlockwise about Z from the world X axis, in radians from 0 to 2π, so a
             // UCS turned 30° clockwise gives 330°.
-            double AngleXtoUSC = ucsX.GetAngleTo(axisX, Vector3d.ZAxis);
-            return AngleXtoUSC;
+            return worldX.GetAngleTo(ucsX, Vector3d.ZAxis);
         }
 
     }
