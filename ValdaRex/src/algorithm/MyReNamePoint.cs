@@ -7,7 +7,6 @@ namespace ValdaRex.algorithm
     public class MyReNamePoint : IEditName
     {
         private string preStr;
-        private bool firtRun = true;
         private int js = 0;
 
         public MyReNamePoint(string preStr)

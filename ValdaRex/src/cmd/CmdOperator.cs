@@ -36,7 +36,7 @@ namespace ValdaRex.cmd
             {
                 // The block template drawing must sit in the same folder as the plug-in assembly.
                 PublicData.Pub_Dll_Path = Path.GetDirectoryName(this.GetType().Assembly.Location);
-                PublicData.Pub_Blk_Dwg_Path_File = System.IO.Path.Combine(PublicData.Pub_Dll_Path, "quanora.dwg");
+                PublicData.Pub_Blk_Dwg_Path_File = Path.Combine(PublicData.Pub_Dll_Path, "quanora.dwg");
 
                 Application.DocumentManager.DocumentActivated += new DocumentCollectionEventHandler(DocumentManager_DocumentActivated);
                 Application.DocumentManager.DocumentCreated += new DocumentCollectionEventHandler(DocumentManager_DocumentCreated);
@@ -89,7 +89,7 @@ namespace ValdaRex.cmd
                         // Only the file name is sent. A name without a backslash is used whole.
                         int nIndex = e.Document.Name.LastIndexOf('\\');
                         string strDwgName = nIndex < 0 ? e.Document.Name : e.Document.Name.Substring(nIndex + 1);
-                        System.Diagnostics.Debug.WriteLine(string.Format("{0}被关闭了,测点个数:{1}(蓝岸工程)\n", e.Document.Name, dlg.MeasurePointCount));
+                        Debug.WriteLine(string.Format("{0}被关闭了,测点个数:{1}(蓝岸工程)\n", e.Document.Name, dlg.MeasurePointCount));
 
                         //记录测点数
                         MyNetProcess.SendPointTask(null, SkCadUtil.GetCadInfo(), strDwgName, dlg.MeasurePointCount);

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using ValdaRex.util;
 
 namespace ValdaRex.dlg
 {
@@ -60,13 +61,13 @@ namespace ValdaRex.dlg
                 bool bFlag = int.TryParse(this.edtValue.Text.Trim(), out nval);
                 if (!bFlag)
                 {
-                    ValdaRex.util.MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的整数值!");
+                    MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的整数值!");
                     return;
                 }
                 // Zero is allowed; only negative values are rejected.
                 if (nval < 0)
                 {
-                    ValdaRex.util.MsgBox.Error("测点序号不能为负数值!");
+                    MsgBox.Error("测点序号不能为负数值!");
                     return;
                 }
             }
@@ -76,13 +77,13 @@ namespace ValdaRex.dlg
                 bool bFlag = double.TryParse(this.edtValue.Text.Trim(), out nval);
                 if (!bFlag)
                 {
-                    ValdaRex.util.MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的浮点数!");
+                    MsgBox.Error(this.edtValue.Text.Trim() + "不是一个有效的浮点数!");
                     return;
                 }
                 // Exactly the lower limit is accepted.
-                if (nval < ValdaRex.util.PublicData.FUZHUYUAN_MIN_DIA)
+                if (nval < PublicData.FUZHUYUAN_MIN_DIA)
                 {
-                    ValdaRex.util.MsgBox.Error("辅助圆直径不能小于2.0m!");
+                    MsgBox.Error("辅助圆直径不能小于2.0m!");
                     return;
                 }
             }

@@ -22,8 +22,8 @@ namespace ValdaRex.util
         /// <param name="jigPrompt"></param>
         /// <param name="provider"></param>
         /// <returns></returns>
-        public static ZwSoft.ZwCAD.DatabaseServices.ObjectId AddBlockDwgJig(this Database db,
-            ZwSoft.ZwCAD.DatabaseServices.ObjectId layerId,
+        public static ObjectId AddBlockDwgJig(this Database db,
+            ObjectId layerId,
             string newBlockName, Point3d point, String jigPrompt, IParamProvider provider)
 
         {
@@ -37,7 +37,7 @@ namespace ValdaRex.util
                 try
                 {
                     BlockTable bt = ObjTrans.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
-                    BlockTableRecord record = ObjTrans.GetObject(db.CurrentSpaceId, OpenMode.ForWrite) as BlockTableRecord; ;
+                    BlockTableRecord record = ObjTrans.GetObject(db.CurrentSpaceId, OpenMode.ForWrite) as BlockTableRecord;
                     ObjectId blockRecId = new ObjectId();
                     // If the name is not in the block table, Null is returned and nothing is
                     // added. Leaving the using block without Commit aborts the transaction.

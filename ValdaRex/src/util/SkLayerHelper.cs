@@ -21,7 +21,6 @@ namespace ValdaRex.util
             // A blank name returns ObjectId.Null without opening a transaction.
             if (string.IsNullOrWhiteSpace(layerName))
                 return layerId;
-            int _nColor = nColor;
 
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
@@ -34,7 +33,7 @@ namespace ValdaRex.util
                     lyrTblRcd = new LayerTableRecord()
                     {
                         Name = layerName,
-                        Color = Color.FromColorIndex(ColorMethod.ByAci, (short)_nColor)
+                        Color = Color.FromColorIndex(ColorMethod.ByAci, (short)nColor)
                     };
                     layerId = lyrTbl.Add(lyrTblRcd);
                     trans.AddNewlyCreatedDBObject(lyrTblRcd, true);
