@@ -187,7 +187,7 @@ namespace ValdaRex.dlg
                     // A result of 2 means automatic numbering, and the new prefix is applied. A
                     // result of 1 means manual numbering, and the dialog closes for manual
                     // placement.
-                    if (ps.DlgResultTypeValue == 2)//自动编号
+                    if (ps.DlgResultTypeValue == ParaSetupFormOne.DLG_RESULT_TYPE_SETUP_PRE_CHAR)//自动编号
                     {
                         // The cell is not written directly for this column. The published message
                         // updates it through JcPublisher_JcEvent, and ProcessEditedValue has
@@ -196,7 +196,7 @@ namespace ValdaRex.dlg
                         //这值改了,还要确保图块的文字部分同样改了
                         PublicData.jcPublisher.SendMessage(this, e.RowIndex, e.ColumnIndex, ps.GetResultValue());
                     }
-                    else if (ps.DlgResultTypeValue == 1) //手动编号
+                    else if (ps.DlgResultTypeValue == ParaSetupFormOne.DLG_RESULT_TYPE_MANUAL_NAME) //手动编号
                     {
                         this.ResultTypeValue = MANUAL_NAME_POINT;
                         this.ResultStr = e.RowIndex.ToString();//表达行信息---放置测斜测点
@@ -311,7 +311,7 @@ namespace ValdaRex.dlg
             {
                 ProcessCode();
             }
-            else if (e.KeyChar == 27)
+            else if (e.KeyChar == (char)Keys.Escape)
             {
                 // Esc on an empty buffer closes with Cancel. Otherwise it only clears the partly
                 // typed command.
@@ -321,7 +321,7 @@ namespace ValdaRex.dlg
                 }
                 else ResetCmdValue();
             }
-            else if (e.KeyChar == 8)//Backspace
+            else if (e.KeyChar == (char)Keys.Back)
             {
                 // Backspace on an empty buffer does nothing.
                 if (ResultStr.Length > 0)
@@ -402,7 +402,7 @@ namespace ValdaRex.dlg
 
         private void ckFuZhuYuan_CheckedChanged(object sender, EventArgs e)
         {
-            int flag = ckFuZhuYuan.Checked ? 1 : 0; ;
+            int flag = ckFuZhuYuan.Checked ? 1 : 0;
             // Sends skf1 when checked and skf0 when cleared, then closes the dialog with Cancel on
             // every toggle.
             SkCadUtil.SendCmd(String.Format("skf{0}", flag), true);
@@ -568,7 +568,7 @@ namespace ValdaRex.dlg
         {
             //修改图例的缩放
             Database db = SkCadUtil.GetMdiActiveDocumentDatabase();
-            var tuliInfo = SkLayerHelper.GetTextInfoByLayerName(db, "图例", null);
+            var tuliInfo = SkLayerHelper.GetTextInfoByLayerName(db, TuliHelper.TULI_TITLE, null);
             // Without a legend nothing is scaled, points included.
             if (tuliInfo.HasTuli)
             {
@@ -930,12 +930,10 @@ namespace ValdaRex.dlg
             dataGridView1.ContextMenuStrip = null;
             if (e.ColumnIndex !=0 || e.RowIndex < 0) return;
 
-            var rowIndex = e.RowIndex;
-            var columnIndex = e.ColumnIndex;
             dataGridView1.ContextMenuStrip = this.contextMenuStrip1;
             // Moves the current cell to the clicked row so ToolStripMenuItem_SetTopLevel_Click
             // acts on that row.
-            dataGridView1.CurrentCell = dataGridView1.Rows[rowIndex].Cells[columnIndex];
+            dataGridView1.CurrentCell = dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex];
         }
     }
 }
